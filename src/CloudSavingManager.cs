@@ -1,0 +1,100 @@
+using System;
+using UnityEngine;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
+using UnityEngine.SocialPlatforms;
+
+public class CloudSavingManager
+{
+    private const string FileNameOnCloud = "gamedata";
+    
+    /// <summary>
+    /// One flag is shared by reads and writes, so a Read started while a write is pending turns
+    /// that write into a read.
+    /// </summary>
+    private static bool _saving = false;
+    private static byte[] _savedBytes;
+    
+    
+    public static void Read()
+    {
+        _saving = false;
+        if (PlayGamesPlatform.Instance.localUser.authenticated)
+        {
+            ReadData(FileNameOnCloud,ReadDataCallback);
+        }
+    }
+    
+    public static void Write(byte[] savedData)
+    {
+        // The bytes are kept until the file opens, because a commit needs the opened metadata.
+        _saving = true;
+        _savedBytes = savedData;
+        
+        if (PlayGamesPlatform.Instance.localUser.authenticated)
+        {
+            ReadData(FileNameOnCloud, ReadDataCallback);
+        }
+    }
+
+    private static void ReadBinaryCallback(SavedGameRequestStatus status, byte[] data)
+    {
+        if (status == SavedGameRequestStatus.Success) {
+            Debug.Log("SaveGameLoaded, success=" + status);
+        }
+        else
+        {
+            Debug.LogWarning("Error reading binary: " + status);
+        }
+    }
+    
+    /// <summary>
+    /// The same open callback serves reads and writes; _saving decides which follows.
+    /// </summary>
+    private static void ReadDataCallback(SavedGameRequestStatus status, ISavedGameMetadata game) {
+        if (status == SavedGameRequestStatus.Success) {
+
+            if (_saving)
+            {
+                WriteData(game, _savedBytes, WriteDataCallback);
+            }
+            else
+            {
+                ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
+                // The loaded bytes are only logged here and never passed on.
+                savedGameClient.ReadBinaryData(game, ReadBinaryCallback);
+            }
+        } else {
+            Debug.Log("error read data" + status);
+        }
+    }
+    
+    private static void WriteDataCallback(SavedGameRequestStatus status, ISavedGameMetadata game) {
+        if (status == SavedGameRequestStatus.Success) {
+            Debug.Log("Game " + game.Description + " written");
+        } else {
+            Debug.LogWarning("Error saving game: " + status);
+        }
+    }
+    
+    
+    private static void ReadData(string filename, Action<SavedGameRequestStatus, ISavedGameMetadata> callback) {
+        ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
+        // On a conflict the version with the longest play time wins.
+        savedGameClient.OpenWithAutomaticConflictResolution(filename, DataSource.ReadCacheOrNetwork,
+            ConflictResolutionStrategy.UseLongestPlaytime, callback);
+    }
+    
+    private static void WriteData(ISavedGameMetadata game, byte[] savedData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback) {
+        SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
+        // Minutes is the minutes part of the time span, not the total: 2 hours 5 minutes gives 6
+        // minutes.
+        builder = builder.WithUpdatedPlayedTime(TimeSpan.FromMinutes(game.TotalTimePlayed.Minutes + 1))
+            .WithUpdatedDescription("Saved at: " + System.DateTime.Now);
+        SavedGameMetadataUpdate updatedMetadata = builder.Build();
+        
+        ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
+        savedGameClient.CommitUpdate(game, updatedMetadata, savedData, callback);
+    }
+}
