@@ -42,6 +42,10 @@ public class CloudSavingManager
     {
         if (status == SavedGameRequestStatus.Success) {
             Debug.Log("SaveGameLoaded, success=" + status);
+            if (data.Length == 0) return;
+            System.IO.File.WriteAllBytes(GameManager.Instance.SaveFilePath, data);
+            GameManager.Instance.Load();
+            GameManager.Instance.GettingSinnersAfterLaunch();
         }
         else
         {
@@ -62,7 +66,7 @@ public class CloudSavingManager
             else
             {
                 ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
-                // The loaded bytes are only logged here and never passed on.
+                // The loaded bytes become the local save and are loaded.
                 savedGameClient.ReadBinaryData(game, ReadBinaryCallback);
             }
         } else {
@@ -88,9 +92,9 @@ public class CloudSavingManager
     
     private static void WriteData(ISavedGameMetadata game, byte[] savedData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback) {
         SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
-        // Minutes is the minutes part of the time span, not the total: 2 hours 5 minutes gives 6
-        // minutes.
-        builder = builder.WithUpdatedPlayedTime(TimeSpan.FromMinutes(game.TotalTimePlayed.Minutes + 1))
+        // Each save adds a minute to the total played time, so the longest-playtime rule keeps the
+        // newest save.
+        builder = builder.WithUpdatedPlayedTime(TimeSpan.FromMinutes(game.TotalTimePlayed.TotalMinutes + 1))
             .WithUpdatedDescription("Saved at: " + System.DateTime.Now);
         SavedGameMetadataUpdate updatedMetadata = builder.Build();
         

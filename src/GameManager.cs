@@ -130,12 +130,14 @@ public class GameManager : SingletonObject<GameManager>
 
     public void Save()
     {
+        Storage.LastDateTime = DateTime.Now;
         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf =
             new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
         using (System.IO.FileStream file = System.IO.File.Open(SaveFilePath, System.IO.FileMode.OpenOrCreate))
         {
             bf.Serialize(file, Storage);
         }
+        CloudSavingManager.Write(System.IO.File.ReadAllBytes(SaveFilePath));
     }
 
     public void AddScores(int addScore)
@@ -405,6 +407,7 @@ public class GameManager : SingletonObject<GameManager>
 		PlayGamesPlatform.Instance.Authenticate((success) =>
 		{
 			Debug.Log("google play services auth: " + success);
+			if (success) CloudSavingManager.Read();
 		},/*silent: */true);
         
         Debug.Log("after try activate and auth GPS");

@@ -2,6 +2,7 @@ using UnityEngine;
 using Inherits;
 using System.Collections;
 using DG.Tweening;
+using Other;
 
 namespace Characters
 {

@@ -60,7 +60,7 @@ namespace DevilStore
             // A non-zero scroll target restores a saved position; otherwise the grid tweens over
             // half a second to minus half its height.
             if (Mathf.Abs(scrollToY) > .1f)
-                rt.anchoredPosition.SetY(scrollToY);
+                rt.anchoredPosition = rt.anchoredPosition.SetY(scrollToY);
             else
                 rt.DOAnchorPosY(p.y, .5f);
             
