@@ -89,15 +89,32 @@ namespace Host
         }
 
         /// <summary>
-        /// A panel opened by one button and closed by another inside it.
+        /// A panel opened by one button and closed by another inside it. Like the game's UI
+        /// elements it stays active while hidden: its canvas group's alpha is 0.
         /// </summary>
         private static GameObject Panel(string name, GameObject parent, out Button open, out Button close, string openName, string closeName)
         {
-            var panel = Make(name, parent);
-            panel.SetActive(false);
-            open = Button(openName, parent, () => panel.SetActive(true));
-            close = Button(closeName, panel, () => panel.SetActive(false));
+            var panel = Make(name, parent, typeof(CanvasGroup));
+            var group = panel.GetComponent<CanvasGroup>();
+            group.alpha = 0f;
+            open = Button(openName, parent, () => group.alpha = 1f);
+            close = Button(closeName, panel, () => group.alpha = 0f);
             return panel;
+        }
+
+        /// <summary>
+        /// On screen: active, and under no canvas group faded out.
+        /// </summary>
+        public static bool Visible(Component component)
+        {
+            if (!component.gameObject.activeInHierarchy) return false;
+            for (var t = component.transform; t != null; t = t.parent)
+            {
+                var group = t.GetComponent<CanvasGroup>();
+                if (group != null && group.alpha < 0.01f) return false;
+            }
+
+            return true;
         }
 
         private static GameObject Cover(string name, GameObject parent, Button button)
@@ -182,11 +199,11 @@ namespace Host
             tabs.JailSeatsButton = Make("JailSeatsTab", tabs.gameObject, typeof(Button), typeof(Text)).GetComponent<Button>();
             tabs.TempationsButton = Make("TempationsTab", tabs.gameObject, typeof(Button), typeof(Text)).GetComponent<Button>();
             tabs.CoinsButton = Make("CoinsTab", tabs.gameObject, typeof(Button), typeof(Text)).GetComponent<Button>();
+            // The five tabs fill one grid in turn.
+            var grid = Make("ShopGrid", store, typeof(RectTransform));
             foreach (var list in new[] {typeof(SinnersList), typeof(ToolsList), typeof(JailSeatsList), typeof(TempationsList), typeof(CoinsList)})
             {
-                var holder = Make(list.Name, store);
-                ((StoreList) Make(list.Name + "Script", holder, list).GetComponent(list)).ShopGrid =
-                    Make(list.Name + "Grid", holder, typeof(RectTransform));
+                ((StoreList) Make(list.Name, store, list).GetComponent(list)).ShopGrid = grid;
             }
 
             // The quests.

@@ -3,9 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Characters;
+using GooglePlayGames;
 using Lean.Touch;
 using Localization;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -28,6 +30,8 @@ namespace Host
             UnityEngine.Player.Reset();
             typeof(Lang).GetField("_t", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             while (LeanTouch.Fingers.Count > 0) LeanTouch.SimulateUp();
+            PlayGamesPlatform.Reset();
+            Advertisement.Reset();
             SceneManager.sceneLoaded += (scene, mode) => Scenes.Build(scene.name);
             return Try(output, () =>
             {
@@ -144,6 +148,7 @@ namespace Host
         public static Button[] Buttons()
         {
             return UnityEngine.Object.FindObjectsOfType<Button>()
+                .Where(Scenes.Visible)
                 .Where(b => !Scenes.Covers.Any(c => c.Value == b && c.Key != null && c.Key.activeInHierarchy))
                 .ToArray();
         }
@@ -198,7 +203,7 @@ namespace Host
             output.WriteLine("scene {0}: coins {1}, scores {2}, level {3}, jail {4}/{5}, temptation {6}, quest {7}",
                 SceneManager.GetActiveScene().name, storage.Coins, storage.Scores, storage.Level,
                 storage.JailSinners.Count, storage.JailSeats, storage.CurrentTempationId, storage.CurrentQwestId);
-            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text.Length > 0))
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => Scenes.Visible(t) && !string.IsNullOrEmpty(t.text)))
             {
                 output.WriteLine("  {0}: {1}", text.name, text.text.Replace("\n", " | "));
             }

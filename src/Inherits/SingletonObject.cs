@@ -13,8 +13,13 @@ namespace Inherits
             {
                 if (_instance == null)
                 {
-                    _instance = new GameObject("(singleton) " + typeof(T)).AddComponent<T>();
+                    // Awake runs on activation, after _instance is set, so an Awake that reaches
+                    // Instance gets this object instead of making another.
+                    var singleton = new GameObject("(singleton) " + typeof(T));
+                    singleton.SetActive(false);
+                    _instance = singleton.AddComponent<T>();
                     DontDestroyOnLoad(_instance);
+                    singleton.SetActive(true);
                 }
         
                 return _instance;

@@ -39,6 +39,14 @@ namespace UnityEngine.Advertisements
             Debug.Log("[Unity Ads] initialized: " + gameId);
         }
 
+        /// <summary>
+        /// Stand-in only: not initialized again, as on a fresh start.
+        /// </summary>
+        public static void Reset()
+        {
+            _initialized = false;
+        }
+
         public static bool IsReady(string placementId)
         {
             return _initialized && placementId == RewardedPlacement;
