@@ -45,7 +45,7 @@ public class CloudSavingManager
             if (data.Length == 0) return;
             System.IO.File.WriteAllBytes(GameManager.Instance.SaveFilePath, data);
             GameManager.Instance.Load();
-            GameManager.Instance.GettingSinnersAfterLaunch();
+            GameManager.Instance.PrepareStorage();
         }
         else
         {

@@ -50,6 +50,14 @@ public class GameManager : SingletonObject<GameManager>
 
         SaveFilePath = Application.persistentDataPath + "/gamedata";
         Load();
+        PrepareStorage();
+    }
+
+    /// <summary>
+    /// The start's work on a loaded save; run again when the cloud save replaces it.
+    /// </summary>
+    public void PrepareStorage()
+    {
         SetSinnersToSpawn();
         RecountCurrentLevel();
         GettingSinnersAfterLaunch();

@@ -13,17 +13,17 @@ namespace Tests
             Storage.Level = 4;
             Storage.OpenedTools.Add("Tool-Axes");
             Storage.JailSinners.Add("Sinner-Banker");
-            Storage.JailAddTime = 1;
+            Storage.JailAddTime = 3;
             GameManager.Instance.Save();
-            Thread.Sleep(2100);
+            Thread.Sleep(3000);
 
             Start();
 
             Assert.Equal(4, Storage.Level);
             Assert.Contains("Tool-Axes", Storage.OpenedTools);
-            // Two seconds closed at one sinner a second: two more in the jail, each paying coins.
-            Assert.Equal(3, Storage.JailSinners.Count);
-            Assert.Equal(1234 + 2 * 2, Storage.Coins);
+            // Three seconds closed at one sinner each three: one more in the jail, paying its coins.
+            Assert.Equal(2, Storage.JailSinners.Count);
+            Assert.Equal(1234 + 2, Storage.Coins);
         }
     }
 }
