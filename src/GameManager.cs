@@ -229,7 +229,7 @@ public class GameManager : SingletonObject<GameManager>
         
         float xpOfNextLevel = (xpOfLevel * coeff - exp) / (coeff - 1);
         float toNextLevel = xpOfNextLevel - Storage.Scores;
-        if (toNextLevel <= 0)
+        if (Convert.ToInt32(toNextLevel) <= 0)
         {
             var oldLevel = Storage.Level;
             Storage.Level += 1;
