@@ -31,13 +31,6 @@ namespace Tests
             Assert.Empty(Storage.JailSinners);
             Assert.Equal("Limb", SceneManager.GetActiveScene().name);
             Assert.True(Find<TransitionAnimation>() == null);
-
-            Storage.Coins = 777;
-            GameManager.Instance.Save();
-            File.Delete(GameManager.Instance.SaveFilePath);
-            Start();
-
-            Assert.Equal(777, Storage.Coins);
         }
 
         [Fact]

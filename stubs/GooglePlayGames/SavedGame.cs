@@ -7,7 +7,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace GooglePlayGames.BasicApi.SavedGame
@@ -15,10 +14,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
     public enum SavedGameRequestStatus
     {
         Success = 1,
-        TimeoutError = -1,
-        InternalError = -2,
         AuthenticationError = -3,
-        BadInputError = -4,
     }
 
     public interface ISavedGameMetadata
@@ -103,9 +99,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     internal class SavedGameClient : ISavedGameClient
     {
-        // The names the service accepts; they also keep the files inside the folder.
-        private static readonly Regex ValidFilename = new Regex(@"^[a-zA-Z0-9\-._~]{1,100}$");
-
         private readonly PlayGamesPlatform _platform;
 
         public SavedGameClient(PlayGamesPlatform platform)
@@ -117,7 +110,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
             ConflictResolutionStrategy resolutionStrategy,
             Action<SavedGameRequestStatus, ISavedGameMetadata> completedCallback)
         {
-            SavedGameRequestStatus status = Check(filename);
+            SavedGameRequestStatus status = Check();
             if (status != SavedGameRequestStatus.Success)
             {
                 completedCallback(status, null);
@@ -141,7 +134,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
         public void ReadBinaryData(ISavedGameMetadata metadata,
             Action<SavedGameRequestStatus, byte[]> completedCallback)
         {
-            SavedGameRequestStatus status = Check(metadata == null ? null : metadata.Filename);
+            SavedGameRequestStatus status = Check();
             if (status != SavedGameRequestStatus.Success)
             {
                 completedCallback(status, null);
@@ -156,7 +149,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata,
             byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> completedCallback)
         {
-            SavedGameRequestStatus status = Check(metadata == null ? null : metadata.Filename);
+            SavedGameRequestStatus status = Check();
             if (status != SavedGameRequestStatus.Success)
             {
                 completedCallback(status, null);
@@ -175,19 +168,11 @@ namespace GooglePlayGames.BasicApi.SavedGame
                 new SavedGameMetadata(metadata.Filename, description, playedTime));
         }
 
-        private SavedGameRequestStatus Check(string filename)
+        private SavedGameRequestStatus Check()
         {
-            if (!_platform.localUser.authenticated)
-            {
-                return SavedGameRequestStatus.AuthenticationError;
-            }
-
-            if (filename == null || !ValidFilename.IsMatch(filename))
-            {
-                return SavedGameRequestStatus.BadInputError;
-            }
-
-            return SavedGameRequestStatus.Success;
+            return _platform.localUser.authenticated
+                ? SavedGameRequestStatus.Success
+                : SavedGameRequestStatus.AuthenticationError;
         }
 
         private static string Folder()

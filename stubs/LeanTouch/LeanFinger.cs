@@ -6,9 +6,6 @@ namespace Lean.Touch
 {
     public class LeanFinger
     {
-        // True while the finger is down; Up once it has been lifted.
-        public bool Set;
-        public bool Up;
         public bool StartedOverGui;
         public Vector2 StartScreenPosition;
         public Vector2 LastScreenPosition;

@@ -29,7 +29,6 @@ namespace Lean.Touch
             }
             var finger = new LeanFinger
             {
-                Set = true,
                 StartedOverGui = overGui,
                 StartScreenPosition = screenPosition,
                 LastScreenPosition = screenPosition,
@@ -58,8 +57,6 @@ namespace Lean.Touch
                 return;
             }
             var finger = Fingers[0];
-            finger.Set = false;
-            finger.Up = true;
             if (OnFingerUp != null)
             {
                 OnFingerUp(finger);

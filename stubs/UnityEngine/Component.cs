@@ -102,11 +102,6 @@ namespace UnityEngine
             var method = World.FindMethod(GetType(), methodName, 0);
             World.Invokes.Add(new World.Invocation {Owner = this, Method = method, At = Time.time + time, Rate = repeatRate});
         }
-
-        public void CancelInvoke()
-        {
-            World.Invokes.RemoveAll(i => i.Owner == (object) this);
-        }
     }
 
     public class YieldInstruction

@@ -86,14 +86,12 @@ namespace UnityEngine
     public enum RigidbodyInterpolation2D
     {
         None,
-        Interpolate,
-        Extrapolate
+        Interpolate
     }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1f;
         public RigidbodyInterpolation2D interpolation;
 
         public Vector2 position
@@ -107,7 +105,7 @@ namespace UnityEngine
         /// </summary>
         public void AddForce(Vector2 force)
         {
-            velocity += force / mass * Player.FrameTime;
+            velocity += force * Player.FrameTime;
         }
     }
 

@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
 
         /// <summary>
@@ -29,14 +28,13 @@ namespace UnityEngine
         internal static void Advance(float seconds)
         {
             frameCount++;
-            unscaledTime += seconds;
             deltaTime = seconds * _timeScale;
             time += deltaTime;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = 0f;
+            time = deltaTime = 0f;
             frameCount = 0;
             _timeScale = 1f;
         }
@@ -83,8 +81,7 @@ namespace UnityEngine
     {
         Android,
         IPhonePlayer,
-        OSXPlayer,
-        LinuxPlayer
+        OSXPlayer
     }
 
     public static class Application

@@ -17,9 +17,7 @@ namespace UnityEngine
         }
 
         public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 one { get { return new Vector2(1, 1); } }
         public static Vector2 right { get { return new Vector2(1, 0); } }
-        public static Vector2 up { get { return new Vector2(0, 1); } }
 
         public float magnitude { get { return (float) Math.Sqrt(x * x + y * y); } }
 
@@ -78,8 +76,6 @@ namespace UnityEngine
         public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 
         public float magnitude { get { return (float) Math.Sqrt(x * x + y * y + z * z); } }
-
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {

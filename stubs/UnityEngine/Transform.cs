@@ -39,16 +39,6 @@ namespace UnityEngine
             get { return (object) _parent == null ? this : _parent.root; }
         }
 
-        public int childCount
-        {
-            get { return Children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return Children[index];
-        }
-
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
             var world = position;
