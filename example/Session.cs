@@ -51,7 +51,17 @@ namespace Host
             {
                 if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
                 output.WriteLine("> " + line.Trim());
-                ok &= Try(output, () => Execute(line, output));
+                ok &= Try(output, () =>
+                {
+                    try
+                    {
+                        Execute(line, output);
+                    }
+                    catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+                    {
+                        output.WriteLine(Usage);
+                    }
+                });
             }
 
             return ok;

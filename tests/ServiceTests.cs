@@ -5,6 +5,8 @@ using System.Linq;
 using DevilStore;
 using DoozyUI;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
 using Host;
 using Other;
 using Popups;
@@ -121,8 +123,15 @@ namespace Tests
             Start();
             Storage.Coins = 777;
             Storage.JailSeats = 20;
+            var cloud = PlayGamesPlatform.Instance.SavedGame;
+            var played = TimeSpan.Zero;
+            cloud.OpenWithAutomaticConflictResolution("gamedata", DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, (s, game) =>
+                cloud.CommitUpdate(game, new SavedGameMetadataUpdate.Builder().WithUpdatedPlayedTime(TimeSpan.FromMinutes(125)).Build(), new byte[0], (s2, g2) => { }));
             GameManager.Instance.Save();
             Assert.Equal(File.ReadAllBytes(GameManager.Instance.SaveFilePath), File.ReadAllBytes(Path.Combine(DataPath, "savedgames", "gamedata.bin")));
+            cloud.OpenWithAutomaticConflictResolution("gamedata", DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, (s, game) => played = game.TotalTimePlayed);
+            // A save adds a minute to the whole played time, 2 h 5 min.
+            Assert.Equal(126, played.TotalMinutes);
 
             File.Delete(GameManager.Instance.SaveFilePath);
             Start();

@@ -57,6 +57,29 @@ namespace Tests
         }
 
         [Fact]
+        public void EachLanguageHoldsEveryKeyTheCodeAsksFor()
+        {
+            Start();
+            var keys = GameDatabase.GetTools().Values.Select(t => t.StoreName)
+                .Concat(GameDatabase.GetSinnersData().Values.SelectMany(s => new[] {s.StoreName, "dialog_" + s.StoreName}))
+                .Concat(GameDatabase.GetJailSeats().Values.Select(s => s.StoreName))
+                .Concat(GameDatabase.GetTempationAbilities().Values.Select(a => a.StoreName))
+                .Concat(GameDatabase.GetCoinsData().Values.Select(c => c.StoreName))
+                .Concat(new[] {1, 2, 3}.SelectMany(i => new[] {"dialog_heaven_" + i, "dialog_repeating_" + i, "dialog_last_today_" + i, "tutor-limb-paradise-" + i}))
+                .Concat(new[] {1, 2, 3, 4, 5}.Select(i => "tutor-limb-hell-" + i))
+                .Concat(("dialog_last_seats dialog_last_time dialog_last_coins dialog_new_tool dialog_new_level limb_level limb_store_buy " +
+                         "limb_store_success_header limb_store_success_text limb_store_fail_header limb_store_fail_text failed_ad " +
+                         "rate-us-header rate-us-text cave_empty_popup_header cave_empty_popup_message tutor-limb-select-1 " +
+                         "tutor-limb-select-2 popup_ok popup_cancel popup_watch_ad popup_to_limb tutor_next limb_store_title " +
+                         "limb_qwest_title cave_pause_title cave_resume").Split(' '));
+            foreach (var language in GameDatabase.GetLanguages().Values)
+            {
+                Do("language " + language.SysName);
+                Assert.All(keys, key => Assert.NotEmpty(Lang.T[key]));
+            }
+        }
+
+        [Fact]
         public void MissingLocaleFileLeavesEveryLookupThrowing()
         {
             GameDatabase.GetLanguages()[3] = new LanguageData {SysName = "Klingon", StoreName = "Klingon"};
