@@ -66,6 +66,26 @@ namespace Tests
         }
 
         /// <summary>
+        /// What the game logs while the action runs.
+        /// </summary>
+        protected static string Log(Action action)
+        {
+            var output = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(output);
+            }
+
+            return log.ToString();
+        }
+
+        /// <summary>
         /// In a cave: drags to aim at half power to the right and waits for the devil's throw.
         /// </summary>
         protected static void Throw()

@@ -18,23 +18,6 @@ namespace Tests
 {
     public class ServiceTests : GameTest
     {
-        private static string Log(Action action)
-        {
-            var output = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(output);
-            }
-
-            return log.ToString();
-        }
-
         private static void Buy(string tab, string key)
         {
             Do("tap " + tab);

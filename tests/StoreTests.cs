@@ -74,23 +74,6 @@ namespace Tests
             Assert.Contains("RestorePurchases continuing: False", Log(store.RestorePurchases));
         }
 
-        private static string Log(Action action)
-        {
-            var output = Console.Out;
-            var log = new System.IO.StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(output);
-            }
-
-            return log.ToString();
-        }
-
         [Fact]
         public void EachTabLocksAndMarksBoughtItemsByTheProgress()
         {
