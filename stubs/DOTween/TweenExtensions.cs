@@ -78,17 +78,13 @@ namespace DG.Tweening
             });
         }
 
-        // Moves the body's transform (physics is not simulated); snapping is not applied.
+        // Moves the body's position (physics is not simulated); snapping is not applied.
         public static Tweener DOMove(this Rigidbody2D target, Vector2 endValue, float duration, bool snapping)
         {
             return Play(target, duration, () =>
             {
-                var from = (Vector2)target.transform.position;
-                return t =>
-                {
-                    Vector2 p = Vector3.Lerp(from, endValue, t);
-                    target.transform.position = new Vector3(p.x, p.y, target.transform.position.z);
-                };
+                var from = target.position;
+                return t => target.position = Vector3.Lerp(from, endValue, t);
             });
         }
 
