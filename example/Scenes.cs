@@ -275,12 +275,8 @@ namespace Host
             canvas.PausePanel = Make("PausePanel", canvas.gameObject);
             canvas.PausePanel.SetActive(false);
             Translated("PauseTitle", canvas.PausePanel, "cave_pause_title");
-            var resume = Button("ResumeButton", canvas.PausePanel, () =>
-            {
-                GameManager.Instance.UnPause();
-                canvas.PausePanel.SetActive(false);
-            });
-            Translated("ResumeLabel", resume.gameObject, "cave_resume");
+            canvas.ResumeButton = Button("ResumeButton", canvas.PausePanel);
+            Translated("ResumeLabel", canvas.ResumeButton.gameObject, "cave_resume");
             Button("BackButton", canvas.gameObject, () => SceneLoader.Instance.Load("Limb"));
 
             Make("ParallaxLine", root, typeof(ParallaxLine));

@@ -107,18 +107,24 @@ namespace Tests
         public void TemptationTimeIsKeyedByAbilityAndTemptationAndCostsHalfTheProductPerTemptation()
         {
             Start();
-            Storage.Coins = 1000;
+            Storage.Coins = 1500;
             Storage.OpenedTempAbilites[1] = 25;
+            Storage.OpenedTempAbilites[2] = 35;
             Do("tap CastleButton");
             Do("tap TempationsTab");
             // Ability cost x temptation id / 2: 500 x 1, 1000 x 2, 1500 x 3.
             Assert.Equal(new[] {"250", "1000", "2250"}, new[] {"Ability-25|1", "Ability-15|2", "Ability-5|3"}.Select(k => Item(k).CostText.text));
 
             Buy("Ability-15|1");
-            Assert.Equal(500, Storage.Coins);
+            Assert.Equal(1000, Storage.Coins);
             Assert.Equal(15, Storage.OpenedTempAbilites[1]);
             Assert.Equal(15, Storage.JailAddTime);
             Assert.Equal(new[] {"bought", "bought", "buy"}, States("Ability-25|1", "Ability-15|1", "Ability-5|1"));
+
+            // Bought for another temptation: the current one's jail time stays.
+            Buy("Ability-25|2");
+            Assert.Equal(25, Storage.OpenedTempAbilites[2]);
+            Assert.Equal(15, Storage.JailAddTime);
         }
 
         [Fact]

@@ -14,6 +14,7 @@ namespace CaveAttributes
         public Text ScoreText;
         public Text JailText;
         public Button PauseButton;
+        public Button ResumeButton;
         public GameObject PausePanel;
 
         private void Awake()
@@ -36,6 +37,7 @@ namespace CaveAttributes
             
             
             PauseButton.onClick.AddListener(Pause);
+            ResumeButton.onClick.AddListener(Resume);
         }
 
        
@@ -62,6 +64,12 @@ namespace CaveAttributes
         {
             GameManager.Instance.Pause();
             PausePanel.SetActive(true);
+        }
+
+        private void Resume()
+        {
+            GameManager.Instance.UnPause();
+            PausePanel.SetActive(false);
         }
 
         private void JailEmpty()

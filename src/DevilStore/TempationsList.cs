@@ -84,7 +84,7 @@ namespace DevilStore
             // Only one opened time is stored per temptation, so buying another ability overwrites
             // the last.
             Inherits.SingletonObject<GameManager>.Instance.Storage.OpenedTempAbilites[tepmationId] = addedTime;
-            Inherits.SingletonObject<GameManager>.Instance.Storage.JailAddTime = addedTime;
+            Inherits.SingletonObject<GameManager>.Instance.Storage.JailAddTime = Inherits.SingletonObject<GameManager>.Instance.Storage.OpenedTempAbilites[Inherits.SingletonObject<GameManager>.Instance.Storage.CurrentTempationId];
             
             
             // The grid is rebuilt at the current scroll position so lock and bought states update
