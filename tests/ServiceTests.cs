@@ -139,6 +139,10 @@ namespace Tests
             Assert.Equal(new[] {"Sounds/crack", "Sounds/maim"}, new[] {sound.ToolSource.clip.name, sound.SinnerSource.clip.name});
             Run(1);
             Assert.Equal("Sounds/good", sound.SinnerSource.clip.name);
+            Assert.Contains("Audio: play Sounds/floo at volume 1", Log(() => Do("collide Floor")));
+            Run(1);
+            // The floor sound has ended, so the level-up sound plays on the same source.
+            Assert.Contains("Audio: play Sounds/level-up at volume 1", Log(() => GameManager.Instance.AddScores(1000)));
 
             Do("music 50");
             Do("sound 30");

@@ -2,6 +2,8 @@
 // bodies): components that hold the state the scripts set and read. Physics is not simulated: a
 // Rigidbody2D keeps its velocity until a script or the host changes it, and the host reports
 // contacts with SendMessage("OnTriggerEnter2D" / "OnCollisionEnter2D"), as Unity's physics would.
+// An AudioSource plays no sound: Play logs the clip and the volume, and a clip that does not loop
+// stops playing after its length (one second) of real time, which a pause does not stop.
 using System.Linq;
 
 namespace UnityEngine
@@ -70,16 +72,27 @@ namespace UnityEngine
         public float volume = 1f;
         public bool loop;
 
-        public bool isPlaying { get; private set; }
+        private bool _playing;
+        private float _startedAt;
+
+        /// <summary>
+        /// A clip that does not loop ends once it has played its length of real time.
+        /// </summary>
+        public bool isPlaying
+        {
+            get { return _playing && clip != null && (loop || Time.unscaledTime - _startedAt < clip.length); }
+        }
 
         public void Play()
         {
-            isPlaying = true;
+            _playing = true;
+            _startedAt = Time.unscaledTime;
+            Debug.Log("Audio: play " + (clip == null ? "nothing" : clip.name) + " at volume " + volume);
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            _playing = false;
         }
     }
 

@@ -13,6 +13,7 @@ namespace UnityEngine
         private static float _timeScale = 1f;
 
         public static float time { get; private set; }
+        internal static float unscaledTime { get; private set; }
         public static float deltaTime { get; private set; }
         public static int frameCount { get; private set; }
 
@@ -30,11 +31,12 @@ namespace UnityEngine
             frameCount++;
             deltaTime = seconds * _timeScale;
             time += deltaTime;
+            unscaledTime += seconds;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = 0f;
+            time = deltaTime = unscaledTime = 0f;
             frameCount = 0;
             _timeScale = 1f;
         }

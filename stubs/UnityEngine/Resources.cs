@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine (Resources, TextAsset, Sprite, AudioClip, LayerMask): assets are
 // read from the Resources/ folder beside the program. `.txt` files give TextAssets and `.prefab`
 // files (the plain format of shared/DESIGN.md) prefab assets; the art and sound are not in the
-// project, so a Sprite or AudioClip is a blank placeholder named after its path. Layer names come
-// from ProjectSettings/TagManager.asset.
+// project, so a Sprite or AudioClip is a blank placeholder named after its path (a clip lasts one
+// second). Layer names come from ProjectSettings/TagManager.asset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +22,13 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
+        /// <summary>
+        /// The placeholder lasts one second, like the Spine stand-in's animations.
+        /// </summary>
+        public float length
+        {
+            get { return 1f; }
+        }
     }
 
     public static class Resources
