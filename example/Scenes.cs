@@ -142,6 +142,10 @@ namespace Host
             points.ParadisePoint = Make("ParadisePoint", root, 0, 10).transform;
             points.HellPoint = Make("HellPoint", root, 0, 0).transform;
             points.SelectPoint = Make("SelectPoint", root, 0, -10).transform;
+            // A layer that follows the camera down once it passes below the cave doors.
+            var layer = Make("ParallaxLayer", root, 0, -12, typeof(LimbParralax)).GetComponent<LimbParralax>();
+            layer.Target = rigidCamera.transform;
+            layer.ActiveDistance = 2;
 
             // Paradise: the angel judges the souls.
             var limb = Make("Limb", root, typeof(LimbScript)).GetComponent<LimbScript>();
@@ -205,6 +209,8 @@ namespace Host
             {
                 ((StoreList) Make(list.Name, store, list).GetComponent(list)).ShopGrid = grid;
             }
+
+            Button("RestoreButton", store, () => UnityEngine.Object.FindObjectOfType<PurchaseManager>().RestorePurchases());
 
             // The quests.
             var qwestPopup = Make("QwestPopup", root, typeof(CanvasGroup), typeof(QwestPopup));

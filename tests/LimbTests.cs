@@ -90,13 +90,13 @@ namespace Tests
             Do("leave");
             Assert.Equal(-10f, Camera.main.transform.position.y, 2);
 
-            var layer = new GameObject("Layer").AddComponent<LimbParralax>();
-            layer.Target = Camera.main.transform;
-            layer.ActiveDistance = 2;
+            var layer = Find<LimbParralax>().transform;
+            Assert.Equal(-12f, layer.position.y, 2);
             Do("drag 640 360 640 560");
             var cameraY = Camera.main.transform.position.y;
             Assert.True(cameraY < -12);
-            Assert.Equal(2 - cameraY, layer.transform.position.y, 2);
+            // Below the doors (-12 + 2) the layer rises as far as the camera drops.
+            Assert.Equal(-12 + (-10 - cameraY), layer.position.y, 2);
         }
 
         [Fact]

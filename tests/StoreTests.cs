@@ -68,8 +68,9 @@ namespace Tests
             Start();
             Assert.Equal(5400, Storage.Coins);
 
+            Do("tap CastleButton");
+            Assert.Contains("Not supported on this platform", Log(() => Do("tap RestoreButton")));
             var store = Find<PurchaseManager>();
-            Assert.Contains("Not supported on this platform", Log(store.RestorePurchases));
             Application.platform = RuntimePlatform.IPhonePlayer;
             Assert.Contains("RestorePurchases continuing: False", Log(store.RestorePurchases));
         }
