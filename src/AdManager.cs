@@ -66,11 +66,12 @@ public class AdManager : Inherits.SingletonObject<AdManager>
     
     private void HandleRewardAd(ShowResult result)
     {
+       // The ad has answered, so the timeout check must not report it again.
+       CancelInvoke("CheckIsShowing");
        switch (result)
         {
             case ShowResult.Finished:
                 Debug.Log("The ad was successfully shown.");
-                // The callback is not cleared, so a later timeout check can call it again.
                 _rewardCallback(true);
                 DestroyCanvas(false);
                 break;

@@ -10,8 +10,7 @@ public class CloudSavingManager
     private const string FileNameOnCloud = "gamedata";
     
     /// <summary>
-    /// One flag is shared by reads and writes, so a Read started while a write is pending turns
-    /// that write into a read.
+    /// Set by a write until its file opens; a Read leaves it, so a pending write stays a write.
     /// </summary>
     private static bool _saving = false;
     private static byte[] _savedBytes;
@@ -19,7 +18,6 @@ public class CloudSavingManager
     
     public static void Read()
     {
-        _saving = false;
         if (PlayGamesPlatform.Instance.localUser.authenticated)
         {
             ReadData(FileNameOnCloud,ReadDataCallback);
@@ -29,11 +27,11 @@ public class CloudSavingManager
     public static void Write(byte[] savedData)
     {
         // The bytes are kept until the file opens, because a commit needs the opened metadata.
-        _saving = true;
         _savedBytes = savedData;
         
         if (PlayGamesPlatform.Instance.localUser.authenticated)
         {
+            _saving = true;
             ReadData(FileNameOnCloud, ReadDataCallback);
         }
     }
@@ -57,9 +55,12 @@ public class CloudSavingManager
     /// The same open callback serves reads and writes; _saving decides which follows.
     /// </summary>
     private static void ReadDataCallback(SavedGameRequestStatus status, ISavedGameMetadata game) {
+        // The first open to answer takes the pending write, if any.
+        var saving = _saving;
+        _saving = false;
         if (status == SavedGameRequestStatus.Success) {
 
-            if (_saving)
+            if (saving)
             {
                 WriteData(game, _savedBytes, WriteDataCallback);
             }

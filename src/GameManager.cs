@@ -131,9 +131,10 @@ public class GameManager : SingletonObject<GameManager>
 
         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf =
             new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-        System.IO.FileStream file = System.IO.File.Open(SaveFilePath, System.IO.FileMode.Open);
-        Storage = (PlayerStorage) bf.Deserialize(file);
-        file.Close();
+        using (System.IO.FileStream file = System.IO.File.Open(SaveFilePath, System.IO.FileMode.Open))
+        {
+            Storage = (PlayerStorage) bf.Deserialize(file);
+        }
     }
 
     public void Save()

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Characters;
 using CaveAttributes;
 using GooglePlayGames;
@@ -97,6 +98,14 @@ namespace Tests
 
             ThrowInto("Tool-Stakes");
             Assert.Contains("HeaderLabel: The jail is empty", Texts());
+            // A refill stops the empty jail's blinking count.
+            GameManager.Instance.FillJail(1);
+            Run(0.5f);
+            for (var i = 0; i < 4; i++)
+            {
+                Run(0.25f);
+                Assert.Equal(1f, Find<UInfoCanvas>().JailText.color.g, 2);
+            }
 
             DebugSettings.ForceTutorial = 1;
             Start(tutorial: true);
@@ -105,6 +114,15 @@ namespace Tests
             ThrowInto("Tool-Saw");
             Run(1);
             Assert.StartsWith("scene Limb", Texts()[0]);
+        }
+
+        [Fact]
+        public void ANameWithoutAPrefabLeavesTheQueueWithoutASinner()
+        {
+            Start();
+            Enter("STEPPE", "Sinner-Missing", "Sinner-Banker");
+            Assert.Equal(new[] {"Sinner-Banker"}, Storage.JailSinners);
+            Assert.Null(Find<Devil>().Sinner);
         }
 
         [Fact]
@@ -202,6 +220,14 @@ namespace Tests
             Assert.Equal(-10, Camera.main.transform.position.y);
             Run(1);
             Assert.Null(Find<TransitionAnimation>());
+
+            // Only the new cave's aiming listens to the fingers, not the one left behind.
+            Do("enter OLD_SILO");
+            foreach (var fingerEvent in new[] {"OnFingerDown", "OnFingerUp"})
+            {
+                var handlers = (System.Delegate) typeof(LeanTouch).GetField(fingerEvent, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                Assert.Single(handlers.GetInvocationList());
+            }
         }
 
         [Fact]

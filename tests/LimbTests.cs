@@ -143,6 +143,9 @@ namespace Tests
             Thread.Sleep(2000);
             Do("focus");
             Assert.Equal(2, Storage.JailSinners.Count);
+            // A second return before the next spawn counts no time twice.
+            Do("focus");
+            Assert.Equal(2, Storage.JailSinners.Count);
 
             Storage.LastDateTime = DateTime.Now.AddSeconds(-3);
             manager.GettingSinnersAfterLaunch();

@@ -37,9 +37,9 @@ namespace Tests
             Run(1f);
             Assert.Equal(new[] {true}, results);
             Assert.Null(Find<AdLoaderCanvas>());
-            // At 6 s no ad is showing: the check reports false to a callback left uncleared.
+            // The answered ad's 6 s timeout check is cancelled.
             Run(2.6f);
-            Assert.Equal(new[] {true, false}, results);
+            Assert.Equal(new[] {true}, results);
         }
 
         [Fact]

@@ -90,18 +90,19 @@ namespace CaveAttributes
         private void BlinkJailText()
         {
             // Loops red and white without end (-1), one second per cycle, until UnBlinkJailText
-            // kills the tweens on JailText.
+            // kills the tweens on JailText; the sequence takes JailText as its target for that.
             DOTween.Sequence()
                 .Append(JailText.DOColor(Color.red, .5f))
                 .Append(JailText.DOColor(Color.white, .5f))
-                .SetLoops(-1);
+                .SetLoops(-1)
+                .SetTarget(JailText);
         }
 
         private void UnBlinkJailText()
         {
             // Kills every tween targeting JailText, including the blink loop, before fading back
             // to white.
-            DOTween.KillAll(JailText);
+            DOTween.Kill(JailText);
             JailText.DOColor(Color.white, .5f);
         }
 

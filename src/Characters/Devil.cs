@@ -172,7 +172,8 @@ namespace Characters
             {
                 _sinnersLight.Launch();
                 var sinnerName = SingletonObject<GameManager>.Instance.Storage.JailSinners[0];
-                var sinnerObject = Instantiate(Resources.Load("Sinners/" + sinnerName, typeof(GameObject))) as GameObject;
+                var sinnerPrefab = Resources.Load("Sinners/" + sinnerName, typeof(GameObject));
+                var sinnerObject = sinnerPrefab != null ? Instantiate(sinnerPrefab) as GameObject : null;
                 // The name is removed from the queue even when its prefab fails to load, so a bad
                 // entry cannot block the queue.
                 if (sinnerObject != null)

@@ -86,6 +86,11 @@ namespace Controllers
             LeanTouch.OnFingerUp += FingerUp;
             LeanTouch.OnFingerDown += FingerDown;
         }
+        protected void OnDisable()
+        {
+            LeanTouch.OnFingerUp -= FingerUp;
+            LeanTouch.OnFingerDown -= FingerDown;
+        }
         private void FingerUp(LeanFinger finger)
         {
 

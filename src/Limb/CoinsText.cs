@@ -14,8 +14,8 @@ namespace Limb
         {
             _text = gameObject.GetComponent<Text>();
 
-            // Subscriptions are never removed, so GameManager keeps this handler after the object
-            // is destroyed.
+            // Subscriptions are not removed here: SceneLoader.Load clears GameManager's events
+            // before the next scene loads.
             GameManager.Instance.OnAddedToJail += sinnerName => FillText();
             GameManager.Instance.OnCoinsReduce += FillText;
         }

@@ -27,8 +27,7 @@ namespace Limb
                 // Example: start y 0, ActiveDistance 2, target at -1 gives offset 3 and layer y 3.
                 float offsetDistance = _pointY - Target.position.y;
 
-                // Z is forced to 0 here, while the else branch restores the original Z.
-                transform.position = new Vector3(transform.position.x, _startPosition.y + offsetDistance, 0);
+                transform.position = new Vector3(transform.position.x, _startPosition.y + offsetDistance, _startPosition.z);
             }
             else
             {

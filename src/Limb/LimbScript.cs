@@ -200,6 +200,9 @@ namespace Limb
             var secondsStay = Convert.ToInt32((dateEnd - _dateGoToAngel).TotalSeconds);
             // Integer division: 130 s away with JailAddTime 60 gives 2 souls.
             var counts = secondsStay / GameManager.Instance.Storage.JailAddTime;
+            // The counted time is passed over, so a second return before the next spawn does not
+            // count it again.
+            _dateGoToAngel = _dateGoToAngel.AddSeconds(counts * GameManager.Instance.Storage.JailAddTime);
 
             // A soul already reserved will be added by its coroutine, so it is not counted again.
             if (_rezervSeat)

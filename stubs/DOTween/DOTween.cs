@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): DOTween.Sequence/KillAll and the runner, a MonoBehaviour on
+// Stand-in for DOTween (DG.Tweening): DOTween.Sequence/Kill and the runner, a MonoBehaviour on
 // a hidden object kept with DontDestroyOnLoad (re-created once destroyed) that advances the tweens
 // each frame by Time.deltaTime, so Time.timeScale 0 stops them.
 using System.Collections.Generic;
@@ -15,8 +15,9 @@ namespace DG.Tweening
             return Add(new Sequence());
         }
 
-        // Kills the tweens of the target, and the sequences that hold one; returns how many.
-        public static int KillAll(object target)
+        // Kills the running tweens with this target (a tween in a sequence goes only with its
+        // sequence); returns how many.
+        public static int Kill(object target)
         {
             if (_runner == null)
             {

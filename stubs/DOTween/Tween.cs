@@ -17,6 +17,9 @@ namespace DG.Tweening
         // Run when the tween completes (not when it is killed).
         public TweenCallback onComplete;
 
+        // The target that DOTween.Kill looks for.
+        internal object Target;
+
         // -1 loops forever.
         internal int Loops = 1;
         internal bool IsKilled;
@@ -28,7 +31,10 @@ namespace DG.Tweening
         // Back to the start of a pass; the start values taken on the first run stay.
         internal abstract void Rewind();
 
-        internal abstract bool HasTarget(object target);
+        internal bool HasTarget(object target)
+        {
+            return ReferenceEquals(Target, target);
+        }
 
         internal abstract bool TargetDestroyed();
 
@@ -76,7 +82,7 @@ namespace DG.Tweening
 
         internal Tweener(UnityEngine.Object target, float duration, System.Func<System.Action<float>> start)
         {
-            _target = target;
+            Target = _target = target;
             _duration = duration;
             _start = start;
         }
@@ -104,11 +110,6 @@ namespace DG.Tweening
         internal override void Rewind()
         {
             _elapsed = 0f;
-        }
-
-        internal override bool HasTarget(object target)
-        {
-            return ReferenceEquals(_target, target);
         }
 
         internal override bool TargetDestroyed()
@@ -159,11 +160,6 @@ namespace DG.Tweening
             {
                 tween.Restart();
             }
-        }
-
-        internal override bool HasTarget(object target)
-        {
-            return _tweens.Exists(t => t.HasTarget(target));
         }
 
         internal override bool TargetDestroyed()

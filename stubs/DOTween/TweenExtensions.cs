@@ -1,5 +1,6 @@
-// Stand-in for DOTween (DG.Tweening): the settings (OnComplete, SetEase, SetLoops) and the
-// shortcut extension methods the scripts call. Each shortcut takes its start value on its first run.
+// Stand-in for DOTween (DG.Tweening): the settings (OnComplete, SetEase, SetLoops, SetTarget) and
+// the shortcut extension methods the scripts call. Each shortcut takes its start value on its first
+// run.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,6 +24,12 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
             t.Loops = loops;
+            return t;
+        }
+
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        {
+            t.Target = target;
             return t;
         }
     }

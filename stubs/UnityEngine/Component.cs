@@ -97,6 +97,11 @@ namespace UnityEngine
             InvokeRepeating(methodName, time, -1f);
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            World.Invokes.RemoveAll(i => i.Owner == (object) this && i.Method.Name == methodName);
+        }
+
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             var method = World.FindMethod(GetType(), methodName, 0);
