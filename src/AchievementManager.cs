@@ -69,7 +69,7 @@ public class AchievementManager
     public static void TryUnlockThrowed(int tempationId)
     {
         var unlock = false;
-        var throwedSinners = Inherits.SingletonObject<GameManager>.Instance.Storage.ThrowedSinners;
+        var throwedSinners = GameManager.Instance.Storage.ThrowedSinners;
         // The array is indexed from temptation 1, so id 1 reads index 0; id 0 or beyond the length
         // throws.
         if (throwedSinners[tempationId - 1] >= 100)
@@ -122,7 +122,7 @@ public class AchievementManager
 
     public static void TryUnlockBuyAllSinners()
     {
-        if (Inherits.SingletonObject<GameManager>.Instance.Storage.OpenedSinners.Count ==
+        if (GameManager.Instance.Storage.OpenedSinners.Count ==
             GameDatabase.GetSinnersData().Count)
         {
             Unlock("YOUR_ACHIEVEMENT_ID_ALL_SINNERS");
@@ -132,7 +132,7 @@ public class AchievementManager
     {
         // Compares counts only, so a stored key not in the tools table still counts towards the
         // total.
-        if (Inherits.SingletonObject<GameManager>.Instance.Storage.OpenedTools.Count ==
+        if (GameManager.Instance.Storage.OpenedTools.Count ==
             GameDatabase.GetTools().Count)
         {
             Unlock("YOUR_ACHIEVEMENT_ID_ALL_TOOLS");
@@ -141,7 +141,7 @@ public class AchievementManager
     
     public static void TryUnlockCoins()
     {
-        var coins = Inherits.SingletonObject<GameManager>.Instance.Storage.Coins;
+        var coins = GameManager.Instance.Storage.Coins;
         // The checks are independent, so 300000 coins reports all three achievements.
         if (coins >= 100000)
         {

@@ -31,7 +31,7 @@ public class FirebaseManager : Inherits.SingletonObject<FirebaseManager>
         FirebaseAnalytics.LogEvent(
             FirebaseAnalytics.EventLevelUp,
             FirebaseAnalytics.ParameterLevel,
-            Inherits.SingletonObject<GameManager>.Instance.Storage.Level
+            GameManager.Instance.Storage.Level
         );
     }
     

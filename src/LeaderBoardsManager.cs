@@ -8,13 +8,13 @@ public class LeaderBoardsManager
 {
     public static void SendCoins()
     {
-        var Storage = SingletonObject<GameManager>.Instance.Storage;
+        var Storage = GameManager.Instance.Storage;
         SendScores(Storage.Coins, "LEADERBOARD_COINS_ID");
     }
 
     public static void SendScores()
     {
-        var Storage = SingletonObject<GameManager>.Instance.Storage;
+        var Storage = GameManager.Instance.Storage;
         SendScores(Storage.Scores, "LEADERBOARD_SCORES_ID");
     }
 

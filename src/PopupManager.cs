@@ -70,8 +70,8 @@ public class PopupManager
             () =>
             {
                 Application.OpenURL(GetApplicationUrl());
-                SingletonObject<GameManager>.Instance.Storage.WasRated = true;
-                SingletonObject<GameManager>.Instance.Save();
+                GameManager.Instance.Storage.WasRated = true;
+                GameManager.Instance.Save();
             },
             Localization.Lang.T["rate-us-header"],
             Localization.Lang.T["rate-us-text"],

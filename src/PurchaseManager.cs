@@ -148,12 +148,12 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
             {
                 Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
 
-                SingletonObject<GameManager>.Instance.AddCoins(coinData.Value.Coins);
+                GameManager.Instance.AddCoins(coinData.Value.Coins);
 
                 LeaderBoardsManager.SendCoins();
                 AchievementManager.TryUnlockCoins();
 
-                SingletonObject<GameManager>.Instance.Save();
+                GameManager.Instance.Save();
                 FillCoinsText();
                 break;
             }

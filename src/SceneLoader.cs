@@ -12,8 +12,8 @@ public class SceneLoader : SingletonObject<SceneLoader>
     {
         DoFromCave();
         StopSounds();
-        SingletonObject<GameManager>.Instance.ClearEvents();
-        SingletonObject<GameManager>.Instance.UnPause();
+        GameManager.Instance.ClearEvents();
+        GameManager.Instance.UnPause();
         StartCoroutine(LoadCarautineEnumerator("Scenes/" + scenePath));
     }
 
@@ -35,7 +35,7 @@ public class SceneLoader : SingletonObject<SceneLoader>
 
     private void StopSounds()
     {
-        SingletonObject<SoundManager>.Instance.BackgroundSource.Stop();   
+        SoundManager.Instance.BackgroundSource.Stop();   
     }
 
     private void DoFromCave()
@@ -47,7 +47,7 @@ public class SceneLoader : SingletonObject<SceneLoader>
         }
        
         LeaderBoardsManager.SendScores();
-        SingletonObject<GameManager>.Instance.LimbCameraPoint = 3;
-        SingletonObject<GameManager>.Instance.Save();
+        GameManager.Instance.LimbCameraPoint = 3;
+        GameManager.Instance.Save();
     }
 }

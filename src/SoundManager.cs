@@ -24,8 +24,8 @@ public class SoundManager : SingletonObject<SoundManager>
 
     private void Start()
     {       
-        SetMusicVolume(SingletonObject<GameManager>.Instance.Storage.MusicVolume);
-        SetSoundsVolume(SingletonObject<GameManager>.Instance.Storage.AudioVolume);
+        SetMusicVolume(GameManager.Instance.Storage.MusicVolume);
+        SetSoundsVolume(GameManager.Instance.Storage.AudioVolume);
     }
 
     public void SetMusicVolume(float volume)
@@ -55,8 +55,8 @@ public class SoundManager : SingletonObject<SoundManager>
     
     public void Unmute()
     {
-        SetMusicVolume(SingletonObject<GameManager>.Instance.Storage.MusicVolume);
-        SetSoundsVolume(SingletonObject<GameManager>.Instance.Storage.AudioVolume);
+        SetMusicVolume(GameManager.Instance.Storage.MusicVolume);
+        SetSoundsVolume(GameManager.Instance.Storage.AudioVolume);
     }
 
     private void PlaySound(AudioSource source, string soundName, bool stoppedPrev = false)

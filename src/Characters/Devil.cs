@@ -79,14 +79,14 @@ namespace Characters
 
             // In the tutorial the jail is filled before the first spawn, so the queue is not
             // empty.
-            if (SingletonObject<GameManager>.Instance.Storage.NeedTutorial)
+            if (GameManager.Instance.Storage.NeedTutorial)
             {
-                SingletonObject<GameManager>.Instance.FillJail(0);
+                GameManager.Instance.FillJail(0);
             }
 
             // Subscribing before the first spawn means any later refill of the jail also spawns a
             // figure.
-            SingletonObject<GameManager>.Instance.OnFillJail += SpawnSinner;
+            GameManager.Instance.OnFillJail += SpawnSinner;
             SpawnSinner();
         }
         private void StartingAiming()
@@ -133,7 +133,7 @@ namespace Characters
         {
             // Recorded before any wait, so the figure counts as thrown even if the coroutine stops
             // early.
-            SingletonObject<GameManager>.Instance.AddToThrowed(Sinner.Id);
+            GameManager.Instance.AddToThrowed(Sinner.Id);
             _switcherButton.gameObject.SetActive(false);
             _aimingController.Enabled = false;
 
@@ -168,10 +168,10 @@ namespace Characters
             _switcherButton.gameObject.SetActive(true);
 
             // An empty jail freezes input and raises the empty event instead of spawning.
-            if (SingletonObject<GameManager>.Instance.Storage.JailSinners.Count > 0)
+            if (GameManager.Instance.Storage.JailSinners.Count > 0)
             {
                 _sinnersLight.Launch();
-                var sinnerName = SingletonObject<GameManager>.Instance.Storage.JailSinners[0];
+                var sinnerName = GameManager.Instance.Storage.JailSinners[0];
                 var sinnerPrefab = Resources.Load("Sinners/" + sinnerName, typeof(GameObject));
                 var sinnerObject = sinnerPrefab != null ? Instantiate(sinnerPrefab) as GameObject : null;
                 // The name is removed from the queue even when its prefab fails to load, so a bad
@@ -185,7 +185,7 @@ namespace Characters
                     _touchSwitcher.SetTargetingMode();
                     ClearSinners();
                 }
-                SingletonObject<GameManager>.Instance.Storage.JailSinners.RemoveAt(0);
+                GameManager.Instance.Storage.JailSinners.RemoveAt(0);
                 if (OnSpawnSinner != null) OnSpawnSinner();
             }
             else
@@ -229,8 +229,8 @@ namespace Characters
         }
         private void PlaySounds()
         {
-            SingletonObject<SoundManager>.Instance.PlayMusic("Cave");
-            SingletonObject<SoundManager>.Instance.PlayBackground("bg_cave");
+            SoundManager.Instance.PlayMusic("Cave");
+            SoundManager.Instance.PlayBackground("bg_cave");
         }
     }
 }

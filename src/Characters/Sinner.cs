@@ -106,15 +106,15 @@ namespace Characters
         }
         public void PlayScreamSound()
         {
-            SingletonObject<SoundManager>.Instance.PlaySinnerSound("maim");
+            SoundManager.Instance.PlaySinnerSound("maim");
         }
         public void PlayBurstSound()
         {
-            SingletonObject<SoundManager>.Instance.PlaySinnerSound("burst");
+            SoundManager.Instance.PlaySinnerSound("burst");
         }
         public void PlayThrowSound()
         {
-            SingletonObject<SoundManager>.Instance.PlaySinnerSound("shot");
+            SoundManager.Instance.PlaySinnerSound("shot");
         }
         /// <summary>
         /// Called by name through Invoke, so renaming it silences floor sounds.
@@ -124,7 +124,7 @@ namespace Characters
         {
             if (MayPlayFloorSound == false) { return; }
             MayPlayFloorSound = false;
-            SingletonObject<SoundManager>.Instance.PlayMeatSound("floo");
+            SoundManager.Instance.PlayMeatSound("floo");
         }
     }
 }

@@ -67,7 +67,7 @@ namespace Characters
                 Master.WasColliding = true;
                 Master.PlayScreamSound();
                 if (noSound == false) { tool.PlayCollisionSound(); }
-                SingletonObject<GameManager>.Instance.AddScores(tool.DamageCoefficent * Master.ScoresCost);
+                GameManager.Instance.AddScores(tool.DamageCoefficent * Master.ScoresCost);
                 SpawnScoreInformer(Master.ScoresCost, tool.DamageCoefficent);
             }
 
@@ -96,7 +96,7 @@ namespace Characters
                     FindObjectOfType<Devil>().ClearCameraAndSpawn(1f);
                 };
                 Destroy(Master.gameObject, 0.5f);
-                SingletonObject<GameManager>.Instance.AddScores(tool.DamageCoefficent * Master.ScoresCost);
+                GameManager.Instance.AddScores(tool.DamageCoefficent * Master.ScoresCost);
                 SpawnScoreInformer(Master.ScoresCost, tool.DamageCoefficent);
             }
         }
@@ -116,7 +116,7 @@ namespace Characters
                     SpawnBlood();
                     Master.HoldCameraOnHim = false;
                     SpawnScoreInformer(Master.ScoresCost, tool.DamageCoefficent);
-                    SingletonObject<GameManager>.Instance.AddScores(tool.DamageCoefficent * Master.ScoresCost);
+                    GameManager.Instance.AddScores(tool.DamageCoefficent * Master.ScoresCost);
                 });
             }
         }
@@ -145,7 +145,7 @@ namespace Characters
                 ExplodeOthers(tool);
                 SpawnBlood();
                 SpawnScoreInformer(Master.ScoresCost, tool.DamageCoefficent);
-                SingletonObject<GameManager>.Instance.AddScores(tool.DamageCoefficent * Master.ScoresCost);
+                GameManager.Instance.AddScores(tool.DamageCoefficent * Master.ScoresCost);
                 // The camera stays on the blast 1.3 seconds before the turn can move on.
                 yield return new WaitForSeconds(1.3f);
                 Master.HoldCameraOnHim = false;

@@ -24,7 +24,7 @@ namespace Characters
         private void Awake()
         {
             // A tool is usable if bought, opened by debug setting, or during the tutorial.
-            if (SingletonObject<GameManager>.Instance.Storage.OpenedTools.Contains(gameObject.name))
+            if (GameManager.Instance.Storage.OpenedTools.Contains(gameObject.name))
             {
                 _opened = true;
             }
@@ -34,7 +34,7 @@ namespace Characters
                 _opened = true;
             }
 
-            if (SingletonObject<GameManager>.Instance.Storage.NeedTutorial)
+            if (GameManager.Instance.Storage.NeedTutorial)
             {
                 _opened = true;
             }
@@ -67,11 +67,11 @@ namespace Characters
         }
         public void PlayCollisionSound()
         {
-            SingletonObject<SoundManager>.Instance.PlayToolSound(CollisionSound);
+            SoundManager.Instance.PlayToolSound(CollisionSound);
         }
         public void PlayOnSound()
         {
-            SingletonObject<SoundManager>.Instance.PlayToolSound(OnSound);
+            SoundManager.Instance.PlayToolSound(OnSound);
         }
     }
 }

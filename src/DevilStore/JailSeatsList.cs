@@ -14,7 +14,7 @@ namespace DevilStore
         protected override void LoadItems()
         {
             var jailSeats = GameDatabase.GetJailSeats();
-            var playerSeats = SingletonObject<GameManager>.Instance.Storage.JailSeats;
+            var playerSeats = GameManager.Instance.Storage.JailSeats;
 
             foreach (var data in jailSeats)
             {
@@ -33,12 +33,12 @@ namespace DevilStore
         }
         protected override bool IsItemBought(string key)
         {
-            return GameDatabase.GetJailSeats()[key].Seats <= SingletonObject<GameManager>.Instance.Storage.JailSeats;
+            return GameDatabase.GetJailSeats()[key].Seats <= GameManager.Instance.Storage.JailSeats;
         }
         protected override void BuyItem(StoreItem item)
         {
             JailSeatsData jailSeatsData = GameDatabase.GetJailSeats()[item.Key];
-            SingletonObject<GameManager>.Instance.Storage.JailSeats = jailSeatsData.Seats;
+            GameManager.Instance.Storage.JailSeats = jailSeatsData.Seats;
             // The grid is rebuilt after purchase so lock and bought states follow the new count.
             FindObjectOfType<JailSeatsList>().FillGrid(0);
             if (jailSeatsData.Seats == 30)

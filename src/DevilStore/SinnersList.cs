@@ -33,14 +33,14 @@ namespace DevilStore
                 storeItem.ScoresTag.text = "+" + data.Value.ScoresCost;
 
                 // In the tutorial this button is handed over so the tutorial can point at it.
-                if (data.Key == "Sinner-Odysseus" && SingletonObject<GameManager>.Instance.Storage.NeedTutorial)
+                if (data.Key == "Sinner-Odysseus" && GameManager.Instance.Storage.NeedTutorial)
                 {
                     FindObjectOfType<LimbManager>().OddeseyButton = storeItem.BuyButton;
                 }
 
                 // Assumes the opened temptations list is non-empty and its last entry is the
                 // highest reached.
-                if (data.Value.TempationId > SingletonObject<GameManager>.Instance.Storage.OpenedTempations.Last())
+                if (data.Value.TempationId > GameManager.Instance.Storage.OpenedTempations.Last())
                 {
                     storeItem.IsLocked = true;
                     storeItem.LockText = Localization.Lang.T["limb_level"] + " " + GameDatabase.GetTempationsData()[data.Value.TempationId].AllowedPlayerLevel;
@@ -49,17 +49,17 @@ namespace DevilStore
         }
         protected override bool IsItemBought(string key)
         {
-            return SingletonObject<GameManager>.Instance.Storage.OpenedSinners.Contains(key);
+            return GameManager.Instance.Storage.OpenedSinners.Contains(key);
         }
         protected override void BuyItem(StoreItem item)
         {
-            SingletonObject<GameManager>.Instance.Storage.OpenedSinners.Add(item.Key);
+            GameManager.Instance.Storage.OpenedSinners.Add(item.Key);
 
             var sinnerData = GameDatabase.GetSinnersData()[item.Key];
             // A figure from the current temptation is also queued to spawn right away.
-            if (sinnerData.TempationId == SingletonObject<GameManager>.Instance.Storage.CurrentTempationId)
+            if (sinnerData.TempationId == GameManager.Instance.Storage.CurrentTempationId)
             {
-                SingletonObject<GameManager>.Instance.Storage.SinnersToSpawn.Add(item.Key);
+                GameManager.Instance.Storage.SinnersToSpawn.Add(item.Key);
             }
             AchievementManager.TryUnlockBuyAllSinners();
         }

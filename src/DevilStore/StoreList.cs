@@ -70,19 +70,19 @@ namespace DevilStore
         {
             // Cost -1 passes this check whenever coins are zero or more, and then skips payment
             // but still reaches BuyItem.
-            var isEnoughMoney = Inherits.SingletonObject<GameManager>.Instance.Storage.Coins - item.Cost >= 0;
+            var isEnoughMoney = GameManager.Instance.Storage.Coins - item.Cost >= 0;
             if (!isEnoughMoney)
             {
-                Inherits.SingletonObject<SoundManager>.Instance.PlayBuyFailedSound();
+                SoundManager.Instance.PlayBuyFailedSound();
                 BuyFailedInformer();
                 return;
             }
             
             if (item.Cost != -1)
             {
-                Inherits.SingletonObject<SoundManager>.Instance.PlayBuySound();
+                SoundManager.Instance.PlayBuySound();
                 BuySuccessedInformer();
-                Inherits.SingletonObject<GameManager>.Instance.ReduceCoins(item.Cost);
+                GameManager.Instance.ReduceCoins(item.Cost);
                 item.SetBouht();
             }
             
@@ -90,9 +90,9 @@ namespace DevilStore
 
             // Saving follows BuyItem so the unlocked state written by the subclass is persisted
             // with the reduced coins.
-            Inherits.SingletonObject<GameManager>.Instance.Save();
+            GameManager.Instance.Save();
 
-            Inherits.SingletonObject<FirebaseManager>.Instance.LogProductBuy(item.Title);
+            FirebaseManager.Instance.LogProductBuy(item.Title);
         }
         
         /// <summary>

@@ -19,7 +19,7 @@ namespace DevilStore
             var tempationAbilities = GameDatabase.GetTempationAbilities();
             var tempationsData = GameDatabase.GetTempationsData();
             
-            var openedAbilities = Inherits.SingletonObject<GameManager>.Instance.Storage.OpenedTempAbilites;
+            var openedAbilities = GameManager.Instance.Storage.OpenedTempAbilites;
 
             foreach (var tempation in tempationsData)
             {
@@ -32,7 +32,7 @@ namespace DevilStore
                     storeItem.Title = Localization.Lang.T[ability.Value.StoreName];
                     storeItem.Sprite = Resources.Load<Sprite>("Sprites/TempAbilities/" + ability.Value.StoreName + "_" + tempation.Value.StoreName);
 
-                    if (storeItem.Key == "Ability-25|1" && Inherits.SingletonObject<GameManager>.Instance.Storage.NeedTutorial)
+                    if (storeItem.Key == "Ability-25|1" && GameManager.Instance.Storage.NeedTutorial)
                     {
                         FindObjectOfType<Tutorials.LimbManager>().TemptaionTimeButton = storeItem.BuyButton;
                     }
@@ -58,7 +58,7 @@ namespace DevilStore
 
         protected override bool IsItemBought(string key)
         {
-            var openedAbilities = Inherits.SingletonObject<GameManager>.Instance.Storage.OpenedTempAbilites;
+            var openedAbilities = GameManager.Instance.Storage.OpenedTempAbilites;
             
             int tepmationId = GetTempationIdFromKey(key);
             string abilityNameKey = GetAbilityFromKey(key);
@@ -83,8 +83,8 @@ namespace DevilStore
             
             // Only one opened time is stored per temptation, so buying another ability overwrites
             // the last.
-            Inherits.SingletonObject<GameManager>.Instance.Storage.OpenedTempAbilites[tepmationId] = addedTime;
-            Inherits.SingletonObject<GameManager>.Instance.Storage.JailAddTime = Inherits.SingletonObject<GameManager>.Instance.Storage.OpenedTempAbilites[Inherits.SingletonObject<GameManager>.Instance.Storage.CurrentTempationId];
+            GameManager.Instance.Storage.OpenedTempAbilites[tepmationId] = addedTime;
+            GameManager.Instance.Storage.JailAddTime = GameManager.Instance.Storage.OpenedTempAbilites[GameManager.Instance.Storage.CurrentTempationId];
             
             
             // The grid is rebuilt at the current scroll position so lock and bought states update

@@ -26,7 +26,7 @@ namespace DevilStore
                 int openOnTempationId = GameDatabase.GetCaves()[tool.Value.CaveId].OpenedOnTempation;
                 // Locks tools whose cave opens on a temptation later than the last opened one;
                 // Last throws when none are opened.
-                if (openOnTempationId > Inherits.SingletonObject<GameManager>.Instance.Storage.OpenedTempations.Last())
+                if (openOnTempationId > GameManager.Instance.Storage.OpenedTempations.Last())
                 {
                     storeItem.IsLocked = true;
                     storeItem.LockText = Localization.Lang.T["limb_level"] + " " +
@@ -37,12 +37,12 @@ namespace DevilStore
 
         protected override bool IsItemBought(string key)
         {
-            return Inherits.SingletonObject<GameManager>.Instance.Storage.OpenedTools.Contains(key);
+            return GameManager.Instance.Storage.OpenedTools.Contains(key);
         }
         
         protected override void BuyItem(StoreItem item)
         {
-            Inherits.SingletonObject<GameManager>.Instance.Storage.OpenedTools.Add(item.Key);
+            GameManager.Instance.Storage.OpenedTools.Add(item.Key);
             // Runs after the tool is added so the count check includes this purchase.
             AchievementManager.TryUnlockBuyAllTools();
             

@@ -23,7 +23,7 @@ namespace Informers
                 MonoBehaviour.Destroy(gameObject);
             });
             yield return new WaitForSeconds(0.9f);
-            SingletonObject<SoundManager>.Instance.PlaySinnerSound("good");
+            SoundManager.Instance.PlaySinnerSound("good");
         }
     }
 }
