@@ -56,8 +56,8 @@ public class AchievementManager
         {
             if (cave.Value.OpenedOnTempation == tempationId)
             {
-                if( cave.Key == 2) achievementId = "YOUR_ACHIEVEMENT_ID_CAVE_2";
-                if( cave.Key == 3) achievementId = "YOUR_ACHIEVEMENT_ID_CAVE_3";
+                if( cave.Key == (int) GameEngine.ECaves.STEPPE) achievementId = "YOUR_ACHIEVEMENT_ID_CAVE_2";
+                if( cave.Key == (int) GameEngine.ECaves.SUNNY_ROAD) achievementId = "YOUR_ACHIEVEMENT_ID_CAVE_3";
                 
                 Unlock(achievementId);
                 

@@ -23,7 +23,7 @@ public class AdManager : Inherits.SingletonObject<AdManager>
         {
             Destroy(_adLoaderCanvas);
         }
-        _adLoaderCanvas = Instantiate(Resources.Load<GameObject>("Informers/AdLoaderCanvas")) as GameObject;
+        _adLoaderCanvas = Instantiate(Resources.Load<GameObject>("Informers/AdLoaderCanvas"));
 
         _rewardCallback = rewardCallback;
         if (Advertisement.IsReady("rewardedVideo"))

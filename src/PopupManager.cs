@@ -11,7 +11,6 @@ public class PopupManager
     {
         ClosePrev();
         GameObject popup =
-            (GameObject)
             MonoBehaviour.Instantiate(Resources.Load<GameObject>("Popups/AlertPopup"));
         AlertPopup alert = popup.GetComponent<AlertPopup>();
         _prevPopup = popup;
@@ -25,7 +24,6 @@ public class PopupManager
     {
         ClosePrev();
         GameObject popup =
-            (GameObject)
             MonoBehaviour.Instantiate(Resources.Load<GameObject>("Popups/ConfirmPopup"));
         ConfirmPopup confirm = popup.GetComponent<ConfirmPopup>();
         _prevPopup = popup;
@@ -40,7 +38,6 @@ public class PopupManager
     public static void JailEmpty(Transform inCanvas, string header, string message, UnityAction afterSuccess = null)
     {
         GameObject popup =
-            (GameObject)
             MonoBehaviour.Instantiate(Resources.Load<GameObject>("Popups/JailEmptyPopup"));
         var jailEmptyPopup = popup.GetComponent<JailEmptyPopup>();
         jailEmptyPopup.HeaderText = header;

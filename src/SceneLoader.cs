@@ -47,7 +47,7 @@ public class SceneLoader : SingletonObject<SceneLoader>
         }
        
         LeaderBoardsManager.SendScores();
-        GameManager.Instance.LimbCameraPoint = 3;
+        GameManager.Instance.LimbCameraPoint = Limb.CameraPoints.Select;
         GameManager.Instance.Save();
     }
 }

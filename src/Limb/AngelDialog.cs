@@ -65,8 +65,7 @@ namespace Limb
             // dropped, so the count stays at two and every later sighting also repeats.
             _sinnersList.Add(storeName);
             IEnumerable<string> sinners = _sinnersList.Where(sinner => sinner == storeName);
-            IEnumerable<string> enumerable = sinners as string[] ?? sinners.ToArray();
-            if (enumerable.Count() > 2)
+            if (sinners.Count() > 2)
             {
                 text = Lang.T["dialog_repeating_" + random];
                 _sinnersList.Remove(storeName);

@@ -177,10 +177,10 @@ namespace Limb
         /// <summary>
         /// Unity passes true when focus is gained, so the catch-up runs on return to the app.
         /// </summary>
-        private void OnApplicationFocus(bool paused)
+        private void OnApplicationFocus(bool hasFocus)
         {
-            Debug.Log("pause application: " + paused);
-            if (paused)
+            Debug.Log("pause application: " + hasFocus);
+            if (hasFocus)
             {
                 RecalculateAfterPause();
             }
